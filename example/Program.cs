@@ -1,5 +1,6 @@
 // The start: builds the game's scene, opens the cheats console and runs each line of standard input
 // as a command typed into it, printing what the player would see.
+using ElleLia.Core.UI.Logic;
 using ElleLia.Example;
 using ElleLia.VF.Items.Inventory.Logic;
 using System;
@@ -14,3 +15,4 @@ for (string v_line = Console.ReadLine(); v_line != null; v_line = Console.ReadLi
     v_game.Enter(v_line);
     Console.WriteLine(v_game.Describe());
 }
+v_game.Scene.GetElement<UiSceneManager>().Dispose();

@@ -100,6 +100,11 @@ namespace ElleLia.Core.UI.Logic
             }
         }
 
+        /// <summary>
+        /// Ends every panel when the scene unloads.
+        /// </summary>
+        public void Dispose() => _panels.ForEach(p => p.Panel.OnDispose());
+
         public List<PanelController> GetActivePanels() => _panels.Select(p => p.Panel).Where(p => p.IsActive).ToList();
 
         /// <summary>
