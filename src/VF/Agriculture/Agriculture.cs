@@ -9,8 +9,6 @@ namespace ElleLia.VF.Agriculture.Logic
 
         public ulong CropMinutes { get; private set; }
 
-        public bool IsRipe => CropMinutes == _ripeningMinutes;
-
         public Field(ulong p_ripeningMinutes) => _ripeningMinutes = p_ripeningMinutes;
 
         public void Grow(ulong p_minutes) => CropMinutes = Math.Min(_ripeningMinutes, CropMinutes + p_minutes);
