@@ -664,8 +664,10 @@ namespace ElleLia.VF.Cheats.Logic
             
             // The time is reached by moving forward, never back. For example, at 10:30 a target of
             // 12:15 gives 2 hours. The minute 15 is not past 30, so the minutes become 60 - 30 +
-            // 15 = 45 and the hours drop to 1. That is a lapse of 1:45.
-            if (p_hour > _dateTimeManager.Day.Time.Hour)
+            // 15 = 45 and the hours drop to 1. That is a lapse of 1:45. A later minute in the
+            // current hour stays within the hour, so 10:30 to 10:45 is a lapse of 0:15.
+            if (p_hour > _dateTimeManager.Day.Time.Hour
+                || (p_hour == _dateTimeManager.Day.Time.Hour && p_minute > _dateTimeManager.Day.Time.Minute))
                 hours = (byte)(p_hour - _dateTimeManager.Day.Time.Hour);
             else
                 hours = (byte)(24 - _dateTimeManager.Day.Time.Hour + p_hour);
@@ -855,10 +857,12 @@ namespace ElleLia.VF.Cheats.Logic
             Vector3 playerPosition = SceneContainer.Project.Player.GameObject.transform.position;
             
             // The settler closest to the player, measured in straight-line distance, is the one
-            // removed.
-            Object.Destroy(settlersManager.AliveSettlers
+            // removed; with none alive, nothing is.
+            SettlerObjectManager nearestSettler = settlersManager.AliveSettlers
                 .OrderBy(settler => Vector3.Distance(settler.Container.GameObject.transform.position, playerPosition))
-                .First().Container.GameObject);
+                .FirstOrDefault();
+            if (nearestSettler != null)
+                Object.Destroy(nearestSettler.Container.GameObject);
         }
 
         private void SettlerConsumption()
@@ -960,7 +964,7 @@ namespace ElleLia.VF.Cheats.Logic
             for (int i = 0; i < p_count; i++)
             {
                 // All logs are spawned at the same point, two units ahead of the player.
-                SceneContainer.InstantiatePrefab(_logLargeResourcePrefab, spawnPoint, Quaternion.Euler(playerLookDirection));
+                SceneContainer.InstantiatePrefab(_logLargeResourcePrefab, spawnPoint, Quaternion.LookRotation(playerLookDirection));
             }
         }
         

@@ -76,16 +76,30 @@ namespace ElleLia.VF.Cheats.Logic
             // Starts inactive, so Update does nothing until Enable is called.
             _virtualCamera.enabled = false;
 
-            // These handlers are added once here and never removed; they fire only while the
-            // actions are enabled.
-            _escapeActionReference.action.performed += (_) => { Disable(); };
-            // Each scroll tick moves the rotation speed by exactly one in the scroll direction,
-            // never below 1; e.g. 30 scrolled down three times becomes 27.
-            _scrollActionReference.action.performed += p_ctx => { _rotationSpeed = Mathf.Max(1, _rotationSpeed + Mathf.Sign(p_ctx.ReadValue<float>())); };
+            // These handlers are added once here and removed in OnDestroy, as the action assets
+            // outlive this object; they fire only while the actions are enabled.
+            _escapeActionReference.action.performed += OnEscapePerformed;
+            _scrollActionReference.action.performed += OnScrollPerformed;
         }
+
+        private void OnDestroy()
+        {
+            _escapeActionReference.action.performed -= OnEscapePerformed;
+            _scrollActionReference.action.performed -= OnScrollPerformed;
+        }
+
+        private void OnEscapePerformed(InputAction.CallbackContext p_ctx) => Disable();
+
+        // Each scroll tick moves the rotation speed by exactly one in the scroll direction,
+        // never below 1; e.g. 30 scrolled down three times becomes 27.
+        private void OnScrollPerformed(InputAction.CallbackContext p_ctx) => _rotationSpeed = Mathf.Max(1, _rotationSpeed + Mathf.Sign(p_ctx.ReadValue<float>()));
 
         public void Enable()
         {
+            // The look angles start from the current pose, so the view does not swing on enabling.
+            Vector3 v_angles = transform.rotation.eulerAngles;
+            _yaw = v_angles.y;
+            _pitch = Mathf.DeltaAngle(0, v_angles.x);
             _virtualCamera.enabled = true;
             _forwardActionReference.action.Enable();
             _backwardActionReference.action.Enable();
@@ -181,7 +195,8 @@ namespace ElleLia.VF.Cheats.Logic
             // Yaw is not wrapped and keeps growing over a long session; pitch is clamped to stop
             // flipping over the poles.
             _yaw += p_axis.x * _sensitivity;
-            _pitch += p_axis.y * _sensitivity;
+            // Moving the mouse up looks up, which is a negative pitch.
+            _pitch -= p_axis.y * _sensitivity;
             _pitch = Mathf.Clamp(_pitch, -89f, 89f);
 
             // A smoothing factor of rotationSpeed times deltaTime at or above 1 snaps straight to

@@ -23,7 +23,8 @@ namespace UnityEngine
         public static void Destroy(Object p_object)
         {
             p_object._isDestroyed = true;
-            (p_object as GameObject)?.Components.ForEach(c => c._isDestroyed = true);
+            (p_object as MonoBehaviour)?.SendMessage("OnDestroy");
+            (p_object as GameObject)?.Components.ForEach(Destroy);
         }
 
         public static GameObject Instantiate(GameObject p_original, Vector3 p_position, Quaternion p_rotation)
@@ -164,6 +165,22 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 p_euler) => Euler(p_euler.x, p_euler.y, p_euler.z);
 
+        public static Quaternion LookRotation(Vector3 p_forward) =>
+            Euler(-MathF.Asin(p_forward.y / Vector3.Distance(p_forward, Vector3.zero)) * 180 / MathF.PI, MathF.Atan2(p_forward.x, p_forward.z) * 180 / MathF.PI, 0);
+
+        // The angles of Euler, each in degrees from 0 to 360.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                System.Numerics.Quaternion v_q = _value;
+                float v_pitch = MathF.Asin(Math.Clamp(2 * (v_q.W * v_q.X - v_q.Y * v_q.Z), -1, 1));
+                float v_yaw = MathF.Atan2(2 * (v_q.W * v_q.Y + v_q.X * v_q.Z), 1 - 2 * (v_q.X * v_q.X + v_q.Y * v_q.Y));
+                float v_roll = MathF.Atan2(2 * (v_q.W * v_q.Z + v_q.X * v_q.Y), 1 - 2 * (v_q.X * v_q.X + v_q.Z * v_q.Z));
+                return new Vector3((v_pitch * 180 / MathF.PI + 360) % 360, (v_yaw * 180 / MathF.PI + 360) % 360, (v_roll * 180 / MathF.PI + 360) % 360);
+            }
+        }
+
         public static Quaternion Slerp(Quaternion p_a, Quaternion p_b, float p_t) =>
             new Quaternion { _value = System.Numerics.Quaternion.Slerp(p_a._value, p_b._value, Mathf.Clamp(p_t, 0, 1)) };
 
@@ -186,6 +203,9 @@ namespace UnityEngine
         public static float Clamp(float p_value, float p_min, float p_max) => Math.Clamp(p_value, p_min, p_max);
 
         public static int Clamp(int p_value, int p_min, int p_max) => Math.Clamp(p_value, p_min, p_max);
+
+        // The shortest turn from current to target, from -180 to 180 degrees.
+        public static float DeltaAngle(float p_current, float p_target) => ((p_target - p_current) % 360 + 540) % 360 - 180;
     }
 
     public static class Time

@@ -111,6 +111,8 @@ namespace ElleLia.Tests
             Assert.Equal(new GameDay(1, new GameTime(10, 30)), Get<DateTimeSceneManager>().Day);
             Game.Enter("set_time 11 0");
             Assert.Equal(new GameDay(1, new GameTime(11, 0)), Get<DateTimeSceneManager>().Day);
+            Game.Enter("set_time 11 20");
+            Assert.Equal(new GameDay(1, new GameTime(11, 20)), Get<DateTimeSceneManager>().Day);
             Game.Enter("set_time 30 70");
             Assert.Equal(new GameDay(1, new GameTime(23, 59)), Get<DateTimeSceneManager>().Day);
         }

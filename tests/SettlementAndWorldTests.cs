@@ -61,9 +61,9 @@ namespace ElleLia.Tests
         }
 
         [Fact]
-        public void KillSettler_WithNoSettlerLeft_IsLoggedAndTheConsoleGoesOn()
+        public void KillSettler_WithNoSettlerLeft_DoesNothing()
         {
-            Assert.Contains("InvalidOperationException", Log("kill_settler"));
+            Assert.Equal("", Log("kill_settler"));
             Game.Enter("hit");
             Assert.Equal(90, Hp.Value);
         }
@@ -208,6 +208,16 @@ namespace ElleLia.Tests
             Assert.Equal(new Vector3(121, 4, -35), Game.Player.GameObject.transform.position);
             Game.Perform(Game.ToggleConsole);
             Assert.False(Game.CheatsConsole.IsActive);
+
+            Game.Player.GameObject.transform.rotation = Quaternion.Euler(0, 90, 0);
+            Game.CameraActions["mouse"].SetValue(new Vector2(0, 0));
+            Game.Perform(Game.ToggleConsole);
+            Game.Enter("free_camera");
+            Engine.RunFrame(1);
+            Assert.Equal(1, v_camera.transform.forward.x, 4);
+            Object.Destroy(v_camera.gameObject);
+            Game.CameraActions["escape"].Perform();
+            Assert.Equal(0, Game.UiCanvas.alpha);
         }
     }
 }
