@@ -659,8 +659,8 @@ namespace ElleLia.VF.Cheats.Logic
             byte hours;
             byte min;
 
-            p_hour = (byte)Mathf.Clamp((int)p_hour, 0, 23);
-            p_minute = (byte)Mathf.Clamp((int)p_minute, 0, 59);
+            p_hour = (byte)Mathf.Clamp(p_hour, 0, 23);
+            p_minute = (byte)Mathf.Clamp(p_minute, 0, 59);
             
             // The time is reached by moving forward, never back. For example, at 10:30 a target of
             // 12:15 gives 2 hours. The minute 15 is not past 30, so the minutes become 60 - 30 +
