@@ -118,7 +118,7 @@ namespace ElleLia.VF.Cheats.Logic
                 // Presumably the other is this console, so no other panel still needs the cursor.
                 if (activePanels.Any(panel => panel is HUDPanelController) && activePanels.Count <= 2)
                 {
-                    // turn off cursor, this happens if only HudPanelUiController is available
+                    // turn off cursor, this happens if only HUDPanelController is available
                     SetCursorAvailability(false);
                 }
             }
